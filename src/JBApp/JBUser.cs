@@ -1,0 +1,9 @@
+namespace JBApp
+{
+	/// <summary>
+	/// Empty placeholder type with no members.
+	/// </summary>
+	public class JBUser {
+		public JBUser () {}
+	}
+}
