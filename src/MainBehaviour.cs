@@ -33,7 +33,7 @@ public class MainBehaviour: MonoBehaviour
 	{
 		if ((DateTime.UtcNow - timeStart).TotalMilliseconds >= timeRedirect) 
 		{
-			TORVIRIA.LoadScene(sceneRedirect);
+			JB.LoadScene(sceneRedirect);
 		}
 	}
 

@@ -20,12 +20,12 @@ public class Resize : MonoBehaviour
 		// screen at 0.5 with rootWidth 540 gives 1.
 		if (ratioResizeMinAxis > 0 && rootHeight > 0 && rootWidth > 0)
 		{
-			if (TORVIRIA.screenHeight > TORVIRIA.screenWidth) 
+			if (JB.screenHeight > JB.screenWidth) 
 			{
-				ratio = TORVIRIA.screenWidth * ratioResizeMinAxis / rootWidth;
+				ratio = JB.screenWidth * ratioResizeMinAxis / rootWidth;
 			} 
 			else {
-				ratio = TORVIRIA.screenHeight * ratioResizeMinAxis / rootHeight;
+				ratio = JB.screenHeight * ratioResizeMinAxis / rootHeight;
 			}
 		}
 		JBUnity.Resize (this.gameObject, ratio);

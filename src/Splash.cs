@@ -83,7 +83,7 @@ public class Splash : MonoBehaviour
 	private void LoadStartScreen()
 	{
 		Destroy (ScreenSplash);
-        TORVIRIA.LoadScene ("Start");
+        JB.LoadScene ("Start");
     }
 	
 	private void FadeOut ()

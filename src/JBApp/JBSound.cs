@@ -23,7 +23,7 @@ namespace JBApp
 
 		private static bool GetSoundStatus()
 		{
-			return JBData.LocalData.Get (TORVIRIA.KEY_SOUND_ENABLED) == 1;
+			return JBData.LocalData.Get (JB.KEY_SOUND_ENABLED) == 1;
 		}
     }
 }

@@ -34,7 +34,7 @@ namespace JBApp {
         public void PutOn(GameObject parent, Vector2 pos)
         {
             // Parenting happens first, so that the local position is relative to the new parent.
-            TORVIRIA.SetParent(gameObject, parent);
+            JB.SetParent(gameObject, parent);
             Move(pos);
         }
     }

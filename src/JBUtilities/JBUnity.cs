@@ -34,7 +34,7 @@ namespace JBUtilities
 		}
 		public static void PutOn(GameObject gameObject, GameObject parent, Vector2 pos){
 			// The parent is set before the local position so pos is relative to the new parent.
-			TORVIRIA.SetParent (gameObject, parent);
+			JB.SetParent (gameObject, parent);
 			Move (gameObject, pos);
 		}
 	}

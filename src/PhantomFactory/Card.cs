@@ -31,7 +31,7 @@ namespace PhantomFactory
         };
 
         /// <summary>
-        /// Prefabs are loaded once, when the class is first used, so TORVIRIA must be able to
+        /// Prefabs are loaded once, when the class is first used, so JB must be able to
         /// resolve prefab names by then.
         /// </summary>
         static Dictionary<int, GameObject> prefabs = new Dictionary<int, GameObject>{
@@ -267,7 +267,7 @@ namespace PhantomFactory
         }
         /// <summary>
         /// Knocks off the card's last child dot with a physics body so it flies off screen. It is
-        /// registered with TORVIRIA so StartMain can tell when it has left the screen.
+        /// registered with JB so StartMain can tell when it has left the screen.
         /// </summary>
         public void PopDot()
         {

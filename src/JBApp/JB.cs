@@ -7,13 +7,13 @@ using UnityEngine.Advertisements;
 
 namespace JBApp
 {
-	public static class TORVIRIA
+	public static class JB
 	{
 		/// <summary>
 		/// Shared game-wide state for the dot-matching game: screen and grid sizes, dot counts per
 		/// card and the time limit, all derived from the player's challenge.
 		/// </summary>
-		public const string NAME = "TORVIRIA";
+		public const string NAME = "JB";
 		public const string TAG_DOT_POPPED = "DotPopped";
         public const string SCREEN_TAG = "Screen";
 
@@ -51,7 +51,7 @@ namespace JBApp
         /// Defaults used until Init runs; the screen size is read once here, so a later resolution
         /// change is not picked up.
         /// </summary>
-        static TORVIRIA()
+        static JB()
         {
             AdsEnabled = true;
 			screenWidth = Screen.width;
