@@ -1,0 +1,11 @@
+using System;
+
+namespace MilaDor
+{
+	public class MilaDorExceptions : Exception
+	{
+		public MilaDorExceptions (string message) : base (message)
+		{
+		}
+	}
+}
