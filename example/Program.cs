@@ -287,7 +287,9 @@ public static class Program
     static void SandboxScene()
     {
         Canvas();
-        Child("MoveToMouse", canvas, 0, 0, 50).AddComponent<MoveToMouse>().speed = 5;
+        MoveToMouse mover = Child("MoveToMouse", canvas, 0, 0, 50).AddComponent<MoveToMouse>();
+        mover.moveToDes = true;
+        mover.speed = 10;
         Child("MoveWithArrow", canvas, 0, 200, 50).AddComponent<MoveWithArrow>().speed = 5;
         Child("Rotating", canvas, 100, -200, 50).AddComponent<Rotating>().centerPoint = new Vector2(0, -200);
         Rotate rotate = Child("Rotate", canvas, 100, 300, 50).AddComponent<Rotate>();

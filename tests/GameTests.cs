@@ -45,6 +45,18 @@ public class GameTests
         }
     }
 
+    static void StartRound(int maxDots)
+    {
+        Host.Player(maxDots, 0);
+        Program.Load("Game");
+        Host.Run("wait 0.1");
+    }
+
+    static string ClockText()
+    {
+        return GameObject.Find("Clock").transform.Find("Text").GetComponent<Text>().text;
+    }
+
     [Fact]
     public void TheSplashReachesStart()
     {
@@ -103,7 +115,7 @@ public class GameTests
         Program.Load("Start");
         Host.Run("wait 0.1", "click " + button, "wait 0.1");
         Assert.NotNull(GameObject.Find("MainNotifyStart"));
-        Assert.Equal(clock, GameObject.Find("Clock").transform.Find("Text").GetComponent<Text>().text);
+        Assert.Equal(clock, ClockText());
         Host.Run("wait 1");
         Assert.NotNull(GameObject.Find("GameMain"));
         Assert.Equal(cards, Cards().Length);
@@ -112,9 +124,7 @@ public class GameTests
     [Fact]
     public void MatchingEveryCardWinsAndReturnsToStart()
     {
-        Host.Player(1, 0);
-        Program.Load("Game");
-        Host.Run("wait 0.1");
+        StartRound(1);
         PlayRound(false);
         Assert.Equal(1, Scale("GoodJob"));
         Assert.Equal(2, User.GetUserActive().maxDots);
@@ -125,9 +135,7 @@ public class GameTests
     [Fact]
     public void AWrongMatchFailsTheRound()
     {
-        Host.Player(1, 0);
-        Program.Load("Game");
-        Host.Run("wait 0.1");
+        StartRound(1);
         PlayRound(true);
         Assert.Equal(1, Scale("Failed"));
         Assert.Equal(1, User.GetUserActive().numberFailed);
@@ -136,10 +144,8 @@ public class GameTests
     [Fact]
     public void TimeOverHidesTheCardsAndFails()
     {
-        Host.Player(69, 0);
-        Program.Load("Game");
-        Host.Run("wait 0.1");
-        Assert.Equal("0 : 09", GameObject.Find("Clock").transform.Find("Text").GetComponent<Text>().text);
+        StartRound(69);
+        Assert.Equal("0 : 09", ClockText());
         Host.Run("wait 9");
         Assert.Empty(Cards());
         Assert.Equal(1, Scale("Failed"));
@@ -201,12 +207,11 @@ public class GameTests
     {
         Program.Load("Sandbox");
         Host.Run("wait 0.1");
-        Vector2 mover = Position("MoveToMouse");
         Vector2 arrow = Position("MoveWithArrow");
         Vector2 rotating = Position("Rotating");
         Vector2 rotate = Position("Rotate");
         Host.Run("press 400 100 0.5", "key RightArrow 0.5");
-        Assert.Equal(150, Vector2.Distance(mover, new Vector2(400, 100)) - Vector2.Distance(Position("MoveToMouse"), new Vector2(400, 100)), 0);
+        Assert.Equal(new Vector2(400, 100), Position("MoveToMouse"));
         Assert.Equal(arrow + new Vector2(150, 0), Position("MoveWithArrow"));
         Assert.NotEqual(rotating, Position("Rotating"));
         Assert.Equal(100, Vector2.Distance(Position("Rotating"), Position("Canvas") + new Vector2(0, -200)), 2);
