@@ -109,8 +109,6 @@ namespace UnityEngine
             return all.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
 
-        internal GameObject Root() { return transform.parent == null ? this : transform.parent.gameObject.Root(); }
-
         internal GameObject Copy(string copyName)
         {
             GameObject copy = new GameObject(copyName) { tag = tag, activeSelf = activeSelf };
