@@ -66,6 +66,11 @@ public class RulesTests
         Assert.True(user.hasLostDot);
         Assert.Equal(3.1f, user.timeIntervalLast);
         Assert.Equal("3.1", LocalData.GetString(User.KEY_TIME_INTERVAL_STORAGE));
+
+        User beginner = Host.Player(0, 2);
+        User.EndGame(1, true);
+        Assert.Equal(0, beginner.maxDots);
+        Assert.False(beginner.hasLostDot);
     }
 
     [Fact]

@@ -167,9 +167,9 @@ namespace  App
             this.missionCompleted = false;
             this.numberFailed++;
             this.hasLostDot = false;
-            // Every third failure in a row costs a dot, and the shown time falls back to the
-            // previous best.
-            if (this.numberFailed >= 3)
+            // Every third failure in a row costs a dot, while there is one to lose, and the shown
+            // time falls back to the previous best.
+            if (this.numberFailed >= 3 && this.maxDots > 0)
             {
                 this.maxDots--;
                 this.numberFailed = 0;
