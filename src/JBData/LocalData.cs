@@ -19,8 +19,10 @@ namespace JBData
 
 		public static object Get (string key, System.Type type)
 		{
-			// A missing key yields an empty string, which JsonUtility cannot turn into an object.
-			return JsonUtility.FromJson (PlayerPrefs.GetString (key), type);
+			// A missing key yields an empty string, which JsonUtility cannot turn into an object,
+			// so it reads as null.
+			string jsonString = PlayerPrefs.GetString (key);
+			return jsonString == string.Empty ? null : JsonUtility.FromJson (jsonString, type);
 		}
 
 		public static string GetString (string key)

@@ -216,7 +216,8 @@ namespace UnityEngine
 
         public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
 
-        public static object FromJson(string json, Type type) { return json == "" ? null : JsonSerializer.Deserialize(json, type, options); }
+        /// <summary>Throws on an empty string, as Unity's parser does.</summary>
+        public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, options); }
     }
 
     public static class Resources
