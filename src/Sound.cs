@@ -30,6 +30,11 @@ public class Sound : MonoBehaviour {
 
     }
 
+    // The event is static, so the handler must go with the object.
+    void OnDestroy()
+    {
+        Toggle.OnToggle -= WhenToggle;
+    }
 
     /// <summary>
     /// Before anything is stored, -1 is read back and treated as on, so sound defaults to enabled.

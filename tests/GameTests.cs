@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using App;
@@ -159,6 +160,9 @@ public class GameTests
         Program.Load("Start");
         Assert.DoesNotContain("sound", Host.Run("wait 0.1", "click ButtonSound"));
         Assert.Contains("sound SoundClick", Host.Run("click ButtonSound"));
+        // Loaded again as the fade loads it, with no handler cleared before.
+        SceneManager.LoadScene("Start");
+        Assert.DoesNotContain("sound", Host.Run("wait 0.1", "click ButtonSound"));
     }
 
     [Fact]

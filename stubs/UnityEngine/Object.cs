@@ -146,6 +146,7 @@ namespace UnityEngine
                 child.gameObject.DestroyNow();
             }
             transform.SetParent(null, false);
+            components.ForEach(c => PlayerLoop.Send(c, "OnDestroy"));
             components.ForEach(c => c.destroyed = true);
             destroyed = true;
             all.Remove(this);
@@ -154,12 +155,24 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
+        GameObject owner;
+
+        /// <summary>As in Unity, a destroyed component no longer reaches its object.</summary>
+        public GameObject gameObject
+        {
+            get { return destroyed ? throw new MissingReferenceException("The " + GetType().Name + " has been destroyed.") : owner; }
+            internal set { owner = value; }
+        }
         public Transform transform { get { return gameObject.transform; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+    }
+
+    public class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Behaviour : Component

@@ -52,6 +52,7 @@ namespace UnityEngine
                 }
                 else
                 {
+                    Send((Component)obj, "OnDestroy");
                     ((Component)obj).gameObject.components.Remove((Component)obj);
                     obj.destroyed = true;
                 }
@@ -66,7 +67,7 @@ namespace UnityEngine
             return !behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
-        /// <summary>Calls a message method (Awake, Start, Update) of the component's most derived type;
+        /// <summary>Calls a message method (Awake, Start, Update, OnDestroy) of the component's most derived type;
         /// an exception is printed, as Unity logs it, and the frame goes on.</summary>
         internal static void Send(Component component, string message)
         {
