@@ -95,11 +95,10 @@ public class Splash : MonoBehaviour
 
 	void Scale ()
 	{
-		// n rises by two on each call, so X and Y use different square-root factors and can drift
-		// apart.
+		// n rises by one on each call, and X and Y use the same square-root factor.
 		this.transform.localScale = new Vector3 (
 			scaleX += deltaRatioX * Mathf.Sqrt (n += 1), 
-			scaleY += deltaRatioY * Mathf.Sqrt (n += 1), 
+			scaleY += deltaRatioY * Mathf.Sqrt (n), 
 			1);
 	}
 }

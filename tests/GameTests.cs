@@ -62,7 +62,7 @@ public class GameTests
     public void TheSplashReachesStart()
     {
         Program.Load("Splash");
-        Host.Run("wait 6");
+        Host.Run("wait 6.5");
         Assert.NotNull(GameObject.Find("StartMain"));
         Assert.Null(GameObject.Find("ScreenSplash"));
     }
