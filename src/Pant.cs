@@ -28,8 +28,8 @@ public class Pant : MonoBehaviour
 			ratioBalance = 1 - ratioDeltaLimit;
 		}
 		ratioCurrent = ratioBalance;
-		float absNumberStep = timePeriod / Time.deltaTime;
-		ratioDelta = 4 * ratioDeltaLimit / absNumberStep;
+		// The change per second, so each frame's step follows that frame's deltaTime.
+		ratioDelta = 4 * ratioDeltaLimit / timePeriod;
 	}
 	
 	// Update is called once per frame
@@ -41,7 +41,7 @@ public class Pant : MonoBehaviour
 		{
 			directionRatio *= -1;
 		}
-		ratioCurrent += ratioDelta * directionRatio;
+		ratioCurrent += ratioDelta * directionRatio * Time.deltaTime;
 		this.gameObject.transform.localScale = new Vector3 (ratioCurrent, ratioCurrent, ratioCurrent);
 	}
 }

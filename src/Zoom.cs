@@ -19,22 +19,22 @@ public class Zoom : MonoBehaviour
 	{
 		ratioCurrent = ratioFrom;
 		this.gameObject.transform.localScale = new Vector3 (ratioCurrent, ratioCurrent, ratioCurrent);
-		float timeStep = timeAnimate / Time.deltaTime;
-		ratioDelta = (ratioDest - ratioFrom) / timeStep;
+		// The change per second, so each frame's step follows that frame's deltaTime.
+		ratioDelta = (ratioDest - ratioFrom) / timeAnimate;
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
-		ratioCurrent += ratioDelta;
-		// The step that would pass ratioDest is not applied, so the final scale can stop just
-		// short of it.
-		if ((ratioCurrent <= ratioDest && ratioDelta > 0) || (ratioCurrent >= ratioDest && ratioDelta <= 0)) 
+		ratioCurrent += ratioDelta * Time.deltaTime;
+		// The step that would pass ratioDest ends on ratioDest itself; equal ratios end at once.
+		if ((ratioCurrent <= ratioDest && ratioDelta > 0) || (ratioCurrent >= ratioDest && ratioDelta < 0)) 
 		{
 			this.gameObject.transform.localScale = new Vector3 (ratioCurrent, ratioCurrent, ratioCurrent);
 		} 
 		else
 		{
+			this.gameObject.transform.localScale = new Vector3 (ratioDest, ratioDest, ratioDest);
 			Destroy (this.gameObject.GetComponent<Zoom>());
 		}
 	}
