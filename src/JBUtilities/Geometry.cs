@@ -14,10 +14,9 @@ namespace JBUtilities
 			return pos.x >= 0 && pos.y >= 0 && pos.x <= Screen.width && pos.y <= Screen.height;
 		}
 		public static bool CheckInnerField(Rect rect, Vector2 pos, Rect field){
-			// Only two corners, at the rect's min and max y on the left edge, are checked against
-			// field.
+			// The rect's min and max corners are checked against field, so all of it must lie inside.
 			return field.Contains (rect.position) 
-				&& field.Contains (new Vector2(rect.xMin, rect.yMax));
+				&& field.Contains (new Vector2(rect.xMax, rect.yMax));
 
 		}
 	}

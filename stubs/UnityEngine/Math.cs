@@ -46,6 +46,7 @@ namespace UnityEngine
 
         public Vector2 position { get { return new Vector2(x, y); } }
         public float xMin { get { return x; } }
+        public float xMax { get { return x + width; } }
         public float yMax { get { return y + height; } }
 
         public bool Contains(Vector2 point) { return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height; }
