@@ -12,7 +12,7 @@ public class StartClock : MonoBehaviour
     void Start()
     {
         text = gameObject.transform.Find("Text").GetComponent<Text>();
-        int timeInterval = JBApp.JB.CalCulateGameTimeInterval();
+        int timeInterval = JBApp.JB.CalculateGameTimeInterval();
         int m = timeInterval / 60;
         int s = timeInterval - m * 60;
         string ss = s.ToString();

@@ -77,7 +77,7 @@ public class RulesTests
     public void TheMapHoldsThreeCellsAcrossTheShorterSide()
     {
         JB.maxDots = 10;
-        JB.CalCulateMap();
+        JB.CalculateMap();
         Assert.Equal(3, JB.areaGrid["cols"]);
         Assert.Equal(5, JB.areaGrid["rows"]);
         Assert.Equal(180, JB.cellWidth);
@@ -102,7 +102,7 @@ public class RulesTests
     public void TheTimeLimitFallsAsDotsIncrease(int maxDots, int seconds)
     {
         JB.maxDots = maxDots;
-        Assert.Equal(seconds, JB.CalCulateGameTimeInterval());
+        Assert.Equal(seconds, JB.CalculateGameTimeInterval());
     }
 
     static GameObject CardWithDots(int dots, float x)
@@ -120,7 +120,7 @@ public class RulesTests
     public void ADropMatchesOnlyNearTheTwin()
     {
         JB.maxDots = 3;
-        JB.CalCulateMap();
+        JB.CalculateMap();
         JB.numberCardShow = 2;
         GameObject drop = CardWithDots(2, 100);
         Card.WhenDrop(CardWithDots(2, 100 + JB.cardDiameter / 2), drop);

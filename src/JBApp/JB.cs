@@ -87,10 +87,10 @@ namespace JBApp
 			numberCardShow = challenge.Count;
 
             canvas = GameObject.FindGameObjectWithTag (SCREEN_TAG);
-            // The canvas scale is read before CalCulateMap, so Init(true) can divide the computed
+            // The canvas scale is read before CalculateMap, so Init(true) can divide the computed
             // diameters by it afterwards.
             canvasRatio = canvas.transform.localScale.x;
-			CalCulateMap ();
+			CalculateMap ();
 		}
 
         public static void Init(bool scale)
@@ -163,7 +163,7 @@ namespace JBApp
 			return numberClassDots;
 		}
 
-		public static void CalCulateMap()
+		public static void CalculateMap()
 		{
 			// Integer division: the cell is a third of the shorter side, so that side always holds
 			// 3 cells. For example, 1080x1920 gives cell 360, 3 cols and 5 rows.
@@ -186,7 +186,7 @@ namespace JBApp
 		/// The time limit in seconds falls as dots increase. For example, 10 dots gives 72, 25
 		/// gives 32 and 50 gives 13; at 90 or more it stays at 5.
 		/// </summary>
-		public static int CalCulateGameTimeInterval()
+		public static int CalculateGameTimeInterval()
 		{
 			int result = 0;
 			if (maxDots < 20) 
