@@ -20,22 +20,22 @@ public class Droppable : MonoBehaviour
     {
 		MilaDor.Shape srcShape = new MilaDor.Shape();
 		MilaDor.Shape dstShape = new MilaDor.Shape();
-		Vector2 srcPos = (Vector2)this.gameObject.transform.position;
-		Vector2 dstPos = (Vector2)obj.transform.position;
-		Collider2D[] ccz = obj.GetComponents<Collider2D>();
-		Collider2D[] ccdDs = this.gameObject.GetComponents<Collider2D>();
+		Vector2 srcPos = this.gameObject.transform.position;
+		Vector2 dstPos = obj.transform.position;
+		Collider2D[] dstColliders = obj.GetComponents<Collider2D>();
+		Collider2D[] srcColliders = this.gameObject.GetComponents<Collider2D>();
 
 		// Only the circle-to-circle pair is used; when several pairs match, the last one found
 		// wins.
-		foreach (Collider2D ccd in ccdDs)
+		foreach (Collider2D srcCollider in srcColliders)
 		{
-			foreach (Collider2D cc in ccz) {
-				if (ccd.GetType () == typeof(CircleCollider2D)) {
-					CircleCollider2D srcCc = ccd.gameObject.GetComponent<CircleCollider2D> ();
-					if (cc.GetType () == typeof(CircleCollider2D)) {
-						CircleCollider2D dstCc = cc.gameObject.GetComponent<CircleCollider2D> ();
-						srcShape = new MilaDor.Shape (0, srcPos, new MilaDor.ShapeData (srcCc.radius));
-						dstShape = new MilaDor.Shape (0, dstPos, new MilaDor.ShapeData (dstCc.radius));
+			foreach (Collider2D dstCollider in dstColliders) {
+				if (srcCollider.GetType () == typeof(CircleCollider2D)) {
+					CircleCollider2D srcCc = srcCollider.gameObject.GetComponent<CircleCollider2D> ();
+					if (dstCollider.GetType () == typeof(CircleCollider2D)) {
+						CircleCollider2D dstCc = dstCollider.gameObject.GetComponent<CircleCollider2D> ();
+						srcShape = new MilaDor.Shape (MilaDor.Shape.TYPE_CIRCLE, srcPos, new MilaDor.ShapeData (srcCc.radius));
+						dstShape = new MilaDor.Shape (MilaDor.Shape.TYPE_CIRCLE, dstPos, new MilaDor.ShapeData (dstCc.radius));
 					}
 				}
 			}
