@@ -6,10 +6,10 @@ namespace MilaDor
 		private float x;
 		private float y;
 		private Vector2 v;
-		public Oxy (float v1, float v2)
+		public Oxy (float x, float y)
 		{
-			this.x = v1;
-			this.y = v2;
+			this.x = x;
+			this.y = y;
 			v = new Vector2(x, y);
 		}
 

@@ -12,13 +12,13 @@ namespace MilaDor
 		}
 		public float angle;
 		/// <summary>
-		/// The constructor writes _r directly, so a negative v1 is stored without the check in the
+		/// The constructor writes _r directly, so a negative r is stored without the check in the
 		/// r setter.
 		/// </summary>
-		public Polar (float v1, float v2)
+		public Polar (float r, float angle)
 		{
-			_r = v1;
-			angle = v2;
+			_r = r;
+			this.angle = angle;
 		}
 
 

@@ -2,14 +2,13 @@ using UnityEngine;
 namespace MilaDor
 {
 	/// <summary>
-	/// The field is a diameter even though the constructor parameter is named _r; intersect halves
-	/// the sum of two diameters.
+	/// The field is a diameter; intersect halves the sum of two diameters.
 	/// </summary>
 	public struct ShapeData
 	{
 		public float diameter;
-		public ShapeData(float _r){
-			this.diameter = _r;
+		public ShapeData(float _diameter){
+			this.diameter = _diameter;
 		}
 	}
 	public class Shape
