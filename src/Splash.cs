@@ -22,8 +22,8 @@ public class Splash : MonoBehaviour
 	float deltaRatioX;
 	float deltaRatioY;
 	Color color = new Color(1.0f, 1.0f, 1.0f);
-	float anpha = 1.0f;
-	float deltaAnpha;
+	float alpha = 1.0f;
+	float deltaAlpha;
 	GameObject ScreenSplash;
 	Image img;
 	int n;
@@ -39,13 +39,13 @@ public class Splash : MonoBehaviour
 
 		scaleX = 0.0f;
 		scaleY = 0.0f;
-		color.a = anpha;
+		color.a = alpha;
 		// The step counts come from the first frame's deltaTime, so the animation length depends
 		// on that one frame's rate.
 		float absNumberStep = timeScale / Time.deltaTime;
 		deltaRatioX = 1.5f * (1 - scaleX) / Mathf.Pow (absNumberStep, 1.5f);
 		deltaRatioY = 1.5f * (1 - scaleY) / Mathf.Pow (absNumberStep, 1.5f);
-		deltaAnpha = (0.0f - anpha) / (timeFadeOut / Time.deltaTime);
+		deltaAlpha = (0.0f - alpha) / (timeFadeOut / Time.deltaTime);
 		Scale ();
 	}
 	
@@ -66,7 +66,7 @@ public class Splash : MonoBehaviour
 			FadeOut();
 			// The scene is loaded only once alpha drops below zero, so the last fade step is
 			// always drawn.
-			if (anpha < 0)
+			if (alpha < 0)
 			{
 				LoadStartScreen();
 			}
@@ -88,8 +88,8 @@ public class Splash : MonoBehaviour
 	
 	private void FadeOut ()
 	{
-		anpha += deltaAnpha;
-		color.a = anpha;
+		alpha += deltaAlpha;
+		color.a = alpha;
 		this.img.color = color;
 	}
 
