@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using JBApp;
 
@@ -13,7 +12,7 @@ public class Rotate : MonoBehaviour
 	void Start () 
 	{
 		// This is speed/(20π) radians per frame, so the speed is tied to the frame rate.
-		angleGap = 1 / (2 * (float)Math.PI) * speed / 10;
+		angleGap = 1 / (2 * Mathf.PI) * speed / 10;
 	}
 	
 	// Update is called once per frame

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using JBApp;
 
@@ -17,7 +16,7 @@ public class Rotating : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		angleDelta = speed * 2 * (float)Math.PI * Time.deltaTime;
+		angleDelta = speed * 2 * Mathf.PI * Time.deltaTime;
 		positionCurrent = this.gameObject.transform.localPosition;
 	}
 	

@@ -144,7 +144,7 @@ namespace JBApp
 			List<int> result = new List<int> ();
 			int totalDotsCalculated = 0;
 			int numberClassDotsI;
-			List<int> tempConfig = maxNumberClassDots.Skip (0).Take (numberClasses).ToList ();
+			List<int> tempConfig = maxNumberClassDots.Take (numberClasses).ToList ();
 			int totalTempConfig = tempConfig.Sum ();
 			for (numberClassDotsI = 0; numberClassDotsI < numberClasses; numberClassDotsI++) 
 			{

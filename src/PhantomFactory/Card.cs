@@ -145,7 +145,6 @@ namespace PhantomFactory
             float interval = 0;
             float intervalMin = 0;
             float _angle = 0;
-            float _dotDiameter = this.dotDiameter;
             float intervalM = 0;
             List<int> classDotNumbers = JB.CalculateNumberClassDots(numberDots);
             while (true)
@@ -162,8 +161,8 @@ namespace PhantomFactory
                 }
                 float v1 = (0.5f - UnityEngine.Random.value) * this.dotDiameter / 20;
                 float v2 = (0.5f - UnityEngine.Random.value) * this.dotDiameter / 20;
-                vector.x = i * (_dotDiameter + v1) * Mathf.Cos(_angle);
-                vector.y = i * (_dotDiameter + v2) * Mathf.Sin(_angle);
+                vector.x = i * (this.dotDiameter + v1) * Mathf.Cos(_angle);
+                vector.y = i * (this.dotDiameter + v2) * Mathf.Sin(_angle);
                 // Only the first dot gets the larger offset, up to a quarter of a dot diameter.
                 if (j == 0)
                 {
@@ -205,7 +204,7 @@ namespace PhantomFactory
         private void AddComponent()
         {
 
-            CircleCollider2D collider = this.gameObject.AddComponent<CircleCollider2D>() as CircleCollider2D;
+            CircleCollider2D collider = this.gameObject.AddComponent<CircleCollider2D>();
             collider.radius = this.diameter / 2;
 
             Renderer rend = this.gameObject.GetComponent<Renderer>();
