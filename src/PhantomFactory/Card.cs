@@ -145,7 +145,7 @@ namespace PhantomFactory
             float interval = 0;
             float intervalMin = 0;
             float _angle = 0;
-            float intervalM = 0;
+            float ringStartAngle = 0;
             List<int> classDotNumbers = JB.CalculateNumberClassDots(numberDots);
             while (true)
             {
@@ -153,16 +153,16 @@ namespace PhantomFactory
                 // cannot bunch the whole ring onto one side.
                 if (count == Mathf.Floor(classDotNumbers[i] / 2))
                 {
-                    _angle = intervalM + (count + 1) * interval;
+                    _angle = ringStartAngle + (count + 1) * interval;
                 }
                 else
                 {
                     _angle = _angle + intervalMin + UnityEngine.Random.value * (interval - intervalMin);
                 }
-                float v1 = (0.5f - UnityEngine.Random.value) * this.dotDiameter / 20;
-                float v2 = (0.5f - UnityEngine.Random.value) * this.dotDiameter / 20;
-                vector.x = i * (this.dotDiameter + v1) * Mathf.Cos(_angle);
-                vector.y = i * (this.dotDiameter + v2) * Mathf.Sin(_angle);
+                float jitterX = (0.5f - UnityEngine.Random.value) * this.dotDiameter / 20;
+                float jitterY = (0.5f - UnityEngine.Random.value) * this.dotDiameter / 20;
+                vector.x = i * (this.dotDiameter + jitterX) * Mathf.Cos(_angle);
+                vector.y = i * (this.dotDiameter + jitterY) * Mathf.Sin(_angle);
                 // Only the first dot gets the larger offset, up to a quarter of a dot diameter.
                 if (j == 0)
                 {
@@ -187,8 +187,8 @@ namespace PhantomFactory
                     intervalMin = 2 * Mathf.PI / JB.maxNumberClassDots[i];
                     // Each new ring starts at a random rotation of up to π, added on top of the
                     // previous start.
-                    intervalM = intervalM + Mathf.PI * UnityEngine.Random.value;
-                    _angle = intervalM;
+                    ringStartAngle = ringStartAngle + Mathf.PI * UnityEngine.Random.value;
+                    _angle = ringStartAngle;
                 }
               
             }
