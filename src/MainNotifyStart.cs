@@ -17,7 +17,7 @@ public class MainNotifyStart : MainBehaviour
     protected override void Init()
     {
         isRedirect = true;
-        // Presumably in milliseconds, given the value 1000.
+        // In milliseconds, as MainBehaviour counts it.
         timeRedirect = 1000;
         sceneRedirect = "Game";
     }

@@ -9,10 +9,10 @@ namespace JBUtilities
 		{
 		}
 		public static void Resize(GameObject gameObject, float ratio){
-			RectTransform r2d = gameObject.GetComponent<RectTransform> ();
+			RectTransform rectTransform = gameObject.GetComponent<RectTransform> ();
 
 			// Scales both sides by ratio; a ratio of 2 doubles width and height.
-			r2d.sizeDelta = new Vector2 (r2d.sizeDelta.x * ratio, r2d.sizeDelta.y * ratio);
+			rectTransform.sizeDelta = new Vector2 (rectTransform.sizeDelta.x * ratio, rectTransform.sizeDelta.y * ratio);
 		}
 		public static bool Equals(GameObject obj1, GameObject obj2){
 			// Compares identity, not content; two copies of one prefab are not equal.
@@ -21,8 +21,8 @@ namespace JBUtilities
 		public static bool PointerOn(GameObject gameObject, Vector2 mousePosition){
 			// Needs a CircleCollider2D on the object, and mousePosition must be in the collider's
 			// world space.
-			CircleCollider2D co = gameObject.GetComponent<CircleCollider2D> ();
-			return co.OverlapPoint (mousePosition);
+			CircleCollider2D collider = gameObject.GetComponent<CircleCollider2D> ();
+			return collider.OverlapPoint (mousePosition);
 		}
 		public static bool PointerOn(GameObject gameObject){
 			// Input.mousePosition is in screen pixels, so this only matches when the collider
